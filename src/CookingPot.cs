@@ -73,9 +73,8 @@ public class CookingPot : MonoBehaviour
             bool matches = true;
             foreach (string requiredName in recipe.requiredIngredients)
             {
-                // Only presence is checked, so duplicates count once: required {A,A} matches pot
-                // {A,B}.
-                if (!currentNames.Contains(requiredName))
+                // Each required name uses up one ingredient, so required {A,A} needs two A in the pot.
+                if (!currentNames.Remove(requiredName))
                 {
                     matches = false;
                     break;

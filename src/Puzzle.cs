@@ -68,6 +68,8 @@ public class Puzzle : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHa
             eventData.position,
             eventData.pressEventCamera,
             out localMousePos);
+
+        rectTransform.localPosition = localMousePos + pointerOffset;
     }
 
 

@@ -333,6 +333,7 @@ public class R_GameManager : MonoBehaviour
         GameObject noteObj = Instantiate(notePrefab, spawnPoint);
         Note note = noteObj.GetComponent<Note>();
         Vector2 start = spawnPoint.anchoredPosition;
+        note.Initialize(laneIndex, start, targetPoints[laneIndex].anchoredPosition, noteSpeed);
         // Notes join the queue in spawn order, so Peek returns the oldest note in that lane.
         noteQueues[laneIndex].Enqueue(note);
     }
