@@ -51,11 +51,8 @@ namespace UnityEngine
             }
             coroutines.RemoveAll(c => c.stopped);
 
-            foreach (var due in timed.Where(t => t.due <= clock + Epsilon).ToList())
-            {
-                timed.Remove(due);
-                pending.Add(due.obj);
-            }
+            pending.AddRange(timed.Where(t => t.due <= clock + Epsilon).Select(t => t.obj));
+            timed.RemoveAll(t => t.due <= clock + Epsilon);
             inFrame = false;
             Input.down.Clear();
             foreach (Object obj in pending.ToList()) DestroyNow(obj);

@@ -13,8 +13,6 @@ namespace UnityEngine
 
         public Bounds(Vector3 center, Vector3 size) { this.center = center; extents = size / 2f; }
 
-        public Vector3 size => extents * 2f;
-
         /// <summary>
         /// The distance at which the ray enters the box; a ray that starts inside doesn't hit it.
         /// </summary>
