@@ -38,7 +38,7 @@ namespace UnityEngine
             Input.down.UnionWith(pressed);
             inFrame = true;
 
-            List<MonoBehaviour> behaviours = Live().Where(go => go.activeInHierarchy).SelectMany(go => go.components.OfType<MonoBehaviour>()).ToList();
+            List<MonoBehaviour> behaviours = Live().SelectMany(go => go.components.OfType<MonoBehaviour>()).ToList();
             foreach (MonoBehaviour b in behaviours.Where(b => !b.started))
                 if (Runs(b)) { b.started = true; Send(b, "Start"); }
             foreach (MonoBehaviour b in behaviours)
@@ -55,7 +55,7 @@ namespace UnityEngine
             timed.RemoveAll(t => t.due <= clock + Epsilon);
             inFrame = false;
             Input.down.Clear();
-            foreach (Object obj in pending.ToList()) DestroyNow(obj);
+            foreach (Object obj in pending) DestroyNow(obj);
             pending.Clear();
         }
 
@@ -141,7 +141,10 @@ namespace UnityEngine
 
         internal static bool InScene(GameObject go) => !go.destroyed && !go.transform.root.gameObject.asset;
 
-        internal static IEnumerable<GameObject> Live() => objects.Where(InScene).ToList();
+        /// <summary>
+        /// The scene's objects that are active in it.
+        /// </summary>
+        internal static IEnumerable<GameObject> Live() => objects.Where(go => InScene(go) && go.activeInHierarchy).ToList();
 
         static bool Runs(MonoBehaviour b) => !b.destroyed && b.enabled && b.awoken && b.gameObject.activeInHierarchy;
 

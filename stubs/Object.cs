@@ -37,7 +37,7 @@ namespace UnityEngine
         public static GameObject Instantiate(GameObject original, Transform parent) => Engine.Instantiate(original, parent, null);
 
         public static T FindObjectOfType<T>() where T : Object =>
-            Engine.Live().Where(go => go.activeInHierarchy).SelectMany(go => go.components).OfType<T>().FirstOrDefault();
+            Engine.Live().SelectMany(go => go.components).OfType<T>().FirstOrDefault();
     }
 
     public sealed class GameObject : Object
@@ -105,7 +105,7 @@ namespace UnityEngine
         }
 
         public static GameObject FindGameObjectWithTag(string tag) =>
-            Engine.Live().FirstOrDefault(go => go.activeInHierarchy && go.CompareTag(tag));
+            Engine.Live().FirstOrDefault(go => go.CompareTag(tag));
     }
 
     public class Component : Object

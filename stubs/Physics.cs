@@ -127,7 +127,7 @@ namespace UnityEngine
         {
             Ray ray = new Ray(origin, direction);
             var hits = new List<RaycastHit>();
-            foreach (GameObject go in Engine.Live().Where(go => go.activeInHierarchy && (layerMask & (1 << go.layer)) != 0))
+            foreach (GameObject go in Engine.Live().Where(go => (layerMask & (1 << go.layer)) != 0))
                 foreach (Collider collider in go.components.OfType<Collider>())
                     if (collider.bounds.IntersectRay(ray, out float distance) && distance <= maxDistance)
                         hits.Add(new RaycastHit { collider = collider, distance = distance });
