@@ -27,9 +27,10 @@ public class PickUpScript : MonoBehaviour
         {
             if (heldObj == null)
             {
-                // RaycastAll does not return hits sorted by distance, so the first CanPickUp hit
-                // in the array is not always the nearest one.
+                // RaycastAll does not return hits sorted by distance, so they are sorted: the
+                // nearest CanPickUp hit is taken, and a solid collider in front of it blocks it.
                 var hits = Physics.RaycastAll(transform.position, transform.TransformDirection(Vector3.forward), pickUpRange);
+                System.Array.Sort(hits, (a, b) => a.distance.CompareTo(b.distance));
                 foreach (var hit in hits)
                 {
                     // Trigger volumes tagged "Trigger" are skipped so they do not get in the way
@@ -40,6 +41,7 @@ public class PickUpScript : MonoBehaviour
                         PickUpObject(hit.transform.gameObject);
                         break;
                     }
+                    if (!hit.collider.isTrigger) break;
                 }
             }
             else
@@ -91,7 +93,8 @@ public class PickUpScript : MonoBehaviour
             Physics.IgnoreCollision(heldObj.GetComponent<Collider>(), receiver.GetComponent<Collider>(), true);
         }
 
-        // The player collision ignore set at pickup is not cleared on drop, only on throw.
+        // The player collision ignore set at pickup is cleared on drop, as on throw.
+        Physics.IgnoreCollision(heldObj.GetComponent<Collider>(), player.GetComponent<Collider>(), false);
         heldObj.layer = 0;
         heldObjRb.isKinematic = false;
         heldObj.transform.parent = null;
@@ -137,9 +140,9 @@ public class PickUpScript : MonoBehaviour
         // between camera and object counts.
         int layerMask = ~LayerMask.GetMask("holdLayer", "IgnoreRaycast", "trigger");
         var hits = Physics.RaycastAll(transform.position, transform.TransformDirection(Vector3.forward), clipRange, layerMask);
-        // More than one hit means something lies between camera and object, so it is pulled to
-        // half a unit below the camera.
-        if (hits.Length > 1)
+        // The held object is masked out, so any hit means something lies between camera and
+        // object, and it is pulled to half a unit below the camera.
+        if (hits.Length > 0)
         {
 
             heldObj.transform.position = transform.position + new Vector3(0.0f, -0.5f, 0.0f);

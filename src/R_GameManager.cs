@@ -209,7 +209,7 @@ public class R_GameManager : MonoBehaviour
         // HideJudgment is stopped and restarted so that each new judgment stays visible for a full
         // 0.5 s.
         StopCoroutine("HideJudgment");
-        StartCoroutine(HideJudgment());
+        StartCoroutine("HideJudgment");
     }
 
     IEnumerator HideJudgment()
@@ -283,6 +283,7 @@ public class R_GameManager : MonoBehaviour
                     noteQueues[i].Dequeue();
                     Destroy(note.gameObject);
                     combo = 0;
+                    totalNotes++;
                     ShowJudgment("MISS", missColor);
                     UpdateUI();
                     break;

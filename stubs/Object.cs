@@ -3,6 +3,7 @@
 using System;
 using System.Collections;
 using System.Linq;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -136,18 +137,30 @@ namespace UnityEngine
         /// </summary>
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
 
+        /// <summary>
+        /// Starts this behaviour's iterator method of that name.
+        /// </summary>
+        public Coroutine StartCoroutine(string methodName)
+        {
+            var routine = (IEnumerator)GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(this, null);
+            Coroutine c = Engine.StartCoroutine(this, routine);
+            c.methodName = methodName;
+            return c;
+        }
+
         public void StopCoroutine(Coroutine routine)
         {
             if (routine != null) routine.stopped = true;
         }
 
         /// <summary>
-        /// Stops this behaviour's coroutines made by the iterator method of that name.
+        /// Stops this behaviour's coroutines started by that name; as in Unity, not those started
+        /// with an IEnumerator.
         /// </summary>
         public void StopCoroutine(string methodName)
         {
             foreach (Coroutine c in Engine.coroutines)
-                if (c.owner == this && c.routine.GetType().Name.StartsWith("<" + methodName + ">"))
+                if (c.owner == this && c.methodName == methodName)
                     c.stopped = true;
         }
     }
@@ -158,6 +171,7 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
+        internal string methodName;
         internal bool stopped;
         internal long frame;
         internal double due;

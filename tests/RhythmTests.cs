@@ -45,6 +45,12 @@ public class RhythmTests : SceneTest
         Fly(2);
         Assert.Equal("MISS", game.judgmentText.text);
         Assert.Equal("Combo: 0", game.comboText.text);
+
+        // The missed note counts toward accuracy beside a PERFECT one.
+        game.SpawnNote(2);
+        Fly(16);
+        Engine.Frame(KeyCode.LeftArrow);
+        Assert.Equal("Accuracy: 50.0%", game.accuracyText.text);
     }
 
     [Fact]

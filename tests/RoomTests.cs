@@ -70,6 +70,12 @@ public class RoomTests : SceneTest
         Engine.Frame(KeyCode.Mouse0);
         Assert.Null(box.transform.parent);
         Near(new Vector3(0, 0, 10), body.velocity);
+
+        // Dropped with a wall between eye and object, it is pulled back to half a unit below the eye.
+        Engine.Frame(KeyCode.E);
+        Box("Wall", new Vector3(0, 0, 0.5f)).size = new Vector3(1, 1, 0.1f);
+        Engine.Frame(KeyCode.E);
+        Near(new Vector3(0, -0.5f, 0), box.transform.position);
     }
 
     [Fact]
