@@ -148,11 +148,11 @@ namespace UnityEngine
 
         static bool Runs(MonoBehaviour b) => !b.destroyed && b.enabled && b.awoken && b.gameObject.activeInHierarchy;
 
-        static void Send(MonoBehaviour behaviour, string message, params object[] args)
+        internal static object Send(MonoBehaviour behaviour, string message, params object[] args)
         {
-            if (behaviour.destroyed) return;
+            if (behaviour.destroyed) return null;
             MethodInfo method = behaviour.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            method?.Invoke(behaviour, BindingFlags.DoNotWrapExceptions, null, method.GetParameters().Length == 0 ? null : args, null);
+            return method?.Invoke(behaviour, BindingFlags.DoNotWrapExceptions, null, method.GetParameters().Length == 0 ? null : args, null);
         }
 
         /// <summary>

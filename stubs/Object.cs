@@ -3,7 +3,6 @@
 using System;
 using System.Collections;
 using System.Linq;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -142,8 +141,7 @@ namespace UnityEngine
         /// </summary>
         public Coroutine StartCoroutine(string methodName)
         {
-            var routine = (IEnumerator)GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(this, null);
-            Coroutine c = Engine.StartCoroutine(this, routine);
+            Coroutine c = Engine.StartCoroutine(this, (IEnumerator)Engine.Send(this, methodName));
             c.methodName = methodName;
             return c;
         }
