@@ -50,7 +50,7 @@ public class S_PCOpen : MonoBehaviour
         if (work) 
         {
             work = false;
-            StartCoroutine(Cutscene1());
+            StartCoroutine(AlarmCutscene());
         }
 
         
@@ -120,16 +120,16 @@ public class S_PCOpen : MonoBehaviour
     }
     public void CookingCut()
     {
-        StartCoroutine(CutsceneF());
+        StartCoroutine(CookingCutscene());
     }
     public void BubbleCut()
     {
-        StartCoroutine(CutsceneM());
+        StartCoroutine(BubbleCutscene());
     }
 
     public void Dolphine()
     {
-        StartCoroutine(Dolphinesss());
+        StartCoroutine(DolphineCutscene());
     }
 
     public void PhoneOff()
@@ -145,7 +145,7 @@ public class S_PCOpen : MonoBehaviour
     /// Timeline from start: alarm at 0s, screen closed and phone at 1s, cursor freed at 5s, music
     /// back to ambient at 7s.
     /// </summary>
-    IEnumerator Cutscene1()
+    IEnumerator AlarmCutscene()
     {
         Ambient.SetActive(false);
         Music.SetActive(true);
@@ -167,9 +167,9 @@ public class S_PCOpen : MonoBehaviour
     }
 
     /// <summary>
-    /// sceneName is loaded here and sceneName1 in CutsceneM; both wait 9s first.
+    /// sceneName is loaded here and sceneName1 in BubbleCutscene; both wait 9s first.
     /// </summary>
-    IEnumerator CutsceneF()
+    IEnumerator CookingCutscene()
     {
         Off();
         CutCam2.SetActive(true);
@@ -178,7 +178,7 @@ public class S_PCOpen : MonoBehaviour
         SceneManager.LoadScene(sceneName);
 
     }
-    IEnumerator CutsceneM()
+    IEnumerator BubbleCutscene()
     {
         Off();
         CutCam2.SetActive(true);
@@ -188,7 +188,7 @@ public class S_PCOpen : MonoBehaviour
 
     }
 
-    IEnumerator Dolphinesss()
+    IEnumerator DolphineCutscene()
     {
         Virus.SetActive(true);
         yield return new WaitForSeconds(3f);
