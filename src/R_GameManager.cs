@@ -261,8 +261,6 @@ public class R_GameManager : MonoBehaviour
         // The effect is turned to face along the lane's direction from the spawn point.
         float angle = Mathf.Atan2(laneDirections[laneIndex].y, laneDirections[laneIndex].x) * Mathf.Rad2Deg;
         effectRect.rotation = Quaternion.Euler(0, 0, angle - 90);
-
-        HitEffect hitEffect = effect.GetComponent<HitEffect>();
     }
 
     void UpdateNotes()
