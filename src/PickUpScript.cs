@@ -138,7 +138,7 @@ public class PickUpScript : MonoBehaviour
         var clipRange = Vector3.Distance(heldObj.transform.position, transform.position);
         // The ray skips the hold, raycast-ignore and trigger layers, so only solid geometry
         // between camera and object counts.
-        int layerMask = ~LayerMask.GetMask("holdLayer", "IgnoreRaycast", "trigger");
+        int layerMask = ~LayerMask.GetMask("holdLayer", "Ignore Raycast", "trigger");
         var hits = Physics.RaycastAll(transform.position, transform.TransformDirection(Vector3.forward), clipRange, layerMask);
         // The held object is masked out, so any hit means something lies between camera and
         // object, and it is pulled to half a unit below the camera.
